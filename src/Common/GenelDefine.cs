@@ -21,8 +21,7 @@ namespace Common
         public static readonly string ArtResPath_Interaction = "InteractionRes"; //传入的互动资源相对路径
 
         /// <summary>
-        /// The name of the born-effect bundle. The loader, however, reads
-        /// GlobalPath.BornEffectName, not this value.
+        /// The name of the born-effect bundle.
         /// </summary>
         public static readonly string BornEffectName = "BornEffect_Android.unity3d";//出生特效名
 

@@ -90,11 +90,11 @@ namespace CustomTemplet
                 yield return abcr;
                 nmlBundle = abcr.assetBundle;
                  m_Data_Nml = nmlBundle.mainAsset as Data_Nml;
+                 // Unload(false) releases the bundle but keeps m_Data_Nml and other loaded assets
+                 // alive for the rest of the session.
+                 nmlBundle.Unload(false);
             }
              nmlDataWWW.Dispose();
-             // Unload(false) releases the bundle but keeps m_Data_Nml and other loaded assets
-             // alive for the rest of the session.
-             nmlBundle.Unload(false);
 
             //2，根据模板信息、Nml数据，实例化模板角色、预处理器数据
              m_PreProcessorData = PreProcessData.GetPreProcessData();
@@ -143,9 +143,9 @@ namespace CustomTemplet
                 yield return abcr;
                 nmlBundle = abcr.assetBundle;
                 m_Data_Nml = nmlBundle.mainAsset as Data_Nml;
+                nmlBundle.Unload(false);
             }
             nmlDataWWW.Dispose();
-            nmlBundle.Unload(false);
 
             yield return StartCoroutine(ResourcesManager._Instance.LoadNetworkResources<CustomAvatar>(m_Data_Nml, m_Actor));//加入模型到actor上、动画表生成和添加到模型上
             // The preview resets the actor to the parent origin at unit scale before
@@ -296,7 +296,7 @@ namespace CustomTemplet
                 Debug.Log("No Born Effect Selected!");
                 yield break;
             }
-            string effPath = string.Format("{0}/{1}/{2}", bornEffPath, bornEffData.effName, GlobalPath.BornEffectName);
+            string effPath = string.Format("{0}/{1}/{2}", bornEffPath, bornEffData.effName, GenelDefine.BornEffectName);
             Debug.Log("=====effPath====" + effPath);
             CustomWWW www = new CustomWWW(effPath);
             yield return www.www;

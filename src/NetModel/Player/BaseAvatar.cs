@@ -6,6 +6,7 @@ using UnityEngine;
 using UnityEngine.Events;
 
 using NetModel.Data;
+using Common;
 
 
 namespace NetModel.Player
