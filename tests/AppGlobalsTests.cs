@@ -6,9 +6,6 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>
-    /// GameShowModel and SpineAnimationHelper, through the app's globals.
-    /// </summary>
     public class AppGlobalsTests : EngineTest
     {
         [Fact]
@@ -119,9 +116,7 @@ namespace Tests
             Assert.Equal("/Audio/other.wav", helper.m_SpineAnimationGameObject.GetComponent<TwoDimensionPlayer>().LoadedPath);
         }
 
-        /// <summary>
-        /// A silent 16-bit mono WAV file.
-        /// </summary>
+        // A silent 16-bit mono WAV file.
         public static byte[] Wav(int sampleRate, int dataBytes)
         {
             MemoryStream stream = new MemoryStream();

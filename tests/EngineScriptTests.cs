@@ -4,9 +4,6 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>
-    /// Scene scripts that need only the engine.
-    /// </summary>
     public class EngineScriptTests : EngineTest
     {
         [Fact]

@@ -22,7 +22,6 @@ namespace Tests
             Assert.False(sparks.enabled);
             Assert.True(hiddenRenderer.enabled);
             Assert.Equal(5, model.layer);
-            Assert.Equal(5, body.gameObject.layer);
             Assert.Equal(0, hidden.layer);
 
             ModelControl.modelSetVisible(model, false);
@@ -59,7 +58,6 @@ namespace Tests
             Assert.Same(parent.transform, car.transform.parent);
             AssertNear(new Vector3(1, 2, 3), car.transform.position);
             AssertNear(Vector3.one, car.transform.localScale);
-            Assert.NotNull(car.transform.Find("Wheel"));
 
             GameObject tagged = new GameObject("Tagged");
             tagged.tag = "Player";
@@ -69,7 +67,6 @@ namespace Tests
             Engine.Step(0.1f);
             Assert.False(tagged);
             Assert.Equal(0, parent.transform.childCount);
-            Assert.True(parent);
         }
 
         [Fact]

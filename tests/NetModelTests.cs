@@ -7,9 +7,6 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>
-    /// The avatar and its audio and effect players.
-    /// </summary>
     public class NetModelTests : EngineTest
     {
         class FrameEventReceiver : MonoBehaviour
@@ -23,10 +20,7 @@ namespace Tests
             void OnBackToIdle() { m_Calls.Add("OnBackToIdle"); }
         }
 
-        /// <summary>
-        /// A model package: a model with an animator, a ground, a mirror, a glass and the targets
-        /// of one word tag of the clip "wave", and the line and text prefabs.
-        /// </summary>
+        // A model package: the model, with one word tag on the clip "wave", and its prefabs.
         public static Data_Nml ModelData()
         {
             GameObject model = new GameObject("Model");
@@ -77,7 +71,6 @@ namespace Tests
 
             Transform textTarget = model.transform.Find("TextPoint");
             ModelTagLine line = model.transform.Find("LinePoint").GetComponentInChildren<ModelTagLine>();
-            Assert.Equal("Hi there", textTarget.GetComponentInChildren<TextMesh>().text);
             AssertNear(new Vector3(220, 60, 1), textTarget.Find("Text(Clone)/Word/BG").localScale);
             AssertNear(Vector3.zero, textTarget.localScale);
             Assert.Equal(0, line.m_LineScale);

@@ -6,10 +6,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>
-    /// The host's part in the tests: a fresh scene for each test, objects built as a scene would
-    /// hold them, and frames.
-    /// </summary>
+    // The host's part in the tests: a fresh scene for each test, objects and frames.
     public abstract class EngineTest
     {
         protected EngineTest()
@@ -23,6 +20,20 @@ namespace Tests
             {
                 Engine.Step(deltaTime);
             }
+        }
+
+        // Runs frames until the condition holds, for at most maxSeconds; tells whether it held.
+        protected static bool RunUntil(System.Func<bool> condition, float maxSeconds = 5, float deltaTime = 0.1f)
+        {
+            for (float t = 0; !condition(); t += deltaTime)
+            {
+                if (t > maxSeconds)
+                {
+                    return false;
+                }
+                Engine.Step(deltaTime);
+            }
+            return true;
         }
 
         protected static GameObject Child(GameObject parent, string name)

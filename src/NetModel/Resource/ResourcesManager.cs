@@ -14,7 +14,7 @@ namespace NetModel.Resource
         public static readonly ResourcesManager _Instance = new ResourcesManager();
 
         /// <summary>
-        /// Instantiates the model under the actor at its origin, adds the avatar T and initializes
+        /// Instantiates the model under the actor at its origin, under the prefab's name, adds the avatar T and initializes
         /// it (the actor's players reset on every play), then hands each clip's audio and effects
         /// to the actor's players.
         /// </summary>
@@ -26,6 +26,8 @@ namespace NetModel.Resource
                 yield break;
             }
             GameObject model = Object.Instantiate(data.m_ModelPrefab);
+            // BaseAvatar takes the model's name off the ground and mirror paths.
+            model.name = data.m_ModelPrefab.name;
             model.transform.SetParent(actor.transform);
             model.transform.localPosition = Vector3.zero;
             model.transform.localEulerAngles = Vector3.zero;
