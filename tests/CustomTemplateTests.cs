@@ -83,7 +83,7 @@ namespace Tests
         {
             Write("Template/CustomData.nml", Encoding.UTF8.GetBytes(json));
             Write("Template/Audio/a.wav", AppGlobalsTests.Wav(8000, 8000));
-            Write("Template/UIImage/b.png", new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G', 13, 10, 26, 10, 0, 0, 0, 13, (byte)'I', (byte)'H', (byte)'D', (byte)'R', 0, 0, 0, 64, 0, 0, 0, 32 });
+            Write("Template/UIImage/b.png", new byte[8]);
         }
 
         /// <summary>
@@ -141,7 +141,7 @@ namespace Tests
             Assert.True(actorAudio.isPlaying);
             Assert.Equal("a.wav", actorAudio.clip.name);
             Run(0.5f);
-            Assert.Equal(64, m_RawImage.texture.width);
+            Assert.Equal("b.png", m_RawImage.texture.name);
             Assert.Equal("PlayKnowledageVideo " + m_Folder + "/Template/Video/c.mp4", GameInteraction.LastMessage);
 
             Avatar.SendMessage("BackToIdle");

@@ -81,9 +81,9 @@ namespace Tests
             ctrl.MaxPauseTime = 2;
 
             Run(1);
-            Assert.False(ctrl.m_YanHuaSys.isPlaying);
+            Assert.False(ctrl.m_YanHuaSys.IsAlive());
             int frames = 0;
-            while (!ctrl.m_YanHuaSys.isPlaying && frames < 30)
+            while (!ctrl.m_YanHuaSys.IsAlive() && frames < 30)
             {
                 Engine.Step(0.1f);
                 frames++;
@@ -92,9 +92,9 @@ namespace Tests
             Assert.True(ctrl.m_YanHuaAudio.isPlaying);
 
             Run(0.4f);
-            Assert.True(ctrl.m_YanHuaSys.isPlaying);
+            Assert.True(ctrl.m_YanHuaSys.IsAlive());
             Run(0.2f);
-            Assert.False(ctrl.m_YanHuaSys.isPlaying);
+            Assert.False(ctrl.m_YanHuaSys.IsAlive());
             Assert.False(ctrl.m_YanHuaAudio.isPlaying);
         }
     }

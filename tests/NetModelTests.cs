@@ -175,12 +175,12 @@ namespace Tests
             ParticleSystem second = effects[1].m_EffData.m_Eff.GetComponentInChildren<ParticleSystem>();
 
             player.Reset();
-            Assert.False(first.isPlaying || second.isPlaying);
+            Assert.False(first.IsAlive() || second.IsAlive());
             player.Play("wave", 1);
-            Assert.True(second.isPlaying);
-            Assert.False(first.isPlaying);
+            Assert.True(second.IsAlive());
+            Assert.False(first.IsAlive());
             player.Stop("wave", 1);
-            Assert.False(second.isPlaying);
+            Assert.False(second.IsAlive());
 
             player.Play("wave", 2);
             player.Stop("none", 0);

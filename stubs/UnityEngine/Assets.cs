@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine: loaded assets (AudioClip, Texture2D, AssetBundle) and WWW, which
-// reads a local file. A WAV or MP3 clip gets its length from the file's header, a PNG texture its
-// size; an asset bundle's bytes are the UTF-8 path of an asset that Resources.Add registered.
+// reads a local file. A WAV or MP3 clip gets its length from the file's header, nothing is decoded
+// otherwise; an asset bundle's bytes are the UTF-8 path of an asset that Resources.Add registered.
 using System;
 using System.IO;
 using System.Text;
@@ -75,8 +75,6 @@ namespace UnityEngine
 
     public class Texture : Object
     {
-        public int width = 8;
-        public int height = 8;
     }
 
     public class Texture2D : Texture
@@ -94,10 +92,6 @@ namespace UnityEngine
 
         public void Unload(bool unloadAllLoadedObjects)
         {
-            if (unloadAllLoadedObjects)
-            {
-                Destroy(mainAsset);
-            }
             mainAsset = null;
         }
     }
@@ -151,16 +145,7 @@ namespace UnityEngine
 
         public Texture2D texture
         {
-            get
-            {
-                Texture2D tex = new Texture2D();
-                if (bytes.Length >= 24 && bytes[1] == 'P' && bytes[2] == 'N' && bytes[3] == 'G')
-                {
-                    tex.width = bytes[16] << 24 | bytes[17] << 16 | bytes[18] << 8 | bytes[19];
-                    tex.height = bytes[20] << 24 | bytes[21] << 16 | bytes[22] << 8 | bytes[23];
-                }
-                return tex;
-            }
+            get { return new Texture2D(); }
         }
 
         public AssetBundle assetBundle

@@ -10,7 +10,7 @@ namespace UnityEngine
     {
         const float k_Width = 1920;
         const float k_Height = 1080;
-        public float fieldOfView = 60;
+        const float k_FieldOfView = 60;
 
         public static Camera main
         {
@@ -30,7 +30,7 @@ namespace UnityEngine
 
         float HalfHeight(float depth)
         {
-            return depth * (float)Math.Tan(fieldOfView * Math.PI / 360);
+            return depth * (float)Math.Tan(k_FieldOfView * Math.PI / 360);
         }
 
         public Vector3 WorldToScreenPoint(Vector3 position)
@@ -111,11 +111,6 @@ namespace UnityEngine
     {
         bool m_Playing = true;
         public bool enableEmission = true;
-
-        public bool isPlaying
-        {
-            get { return m_Playing; }
-        }
 
         public void Play()
         {
