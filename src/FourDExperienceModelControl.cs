@@ -3,6 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Keeps a 4D model at SetModelTransform.pos in front of the camera until
 /// StopUpdateModelTransformPos; while islookTransformPos, its yaw is the camera's plus rot.y.
+/// InitModelTransformRot places it there once more, then applies rot.
 /// </summary>
 public class FourDExperienceModelControl : MonoBehaviour
 {
@@ -45,6 +46,7 @@ public class FourDExperienceModelControl : MonoBehaviour
 
     public void InitModelTransformRot()
     {
+        UpdateModelTransformPos();
         transform.localEulerAngles = m_SetModelTransform.rot;
     }
 

@@ -60,9 +60,8 @@ namespace Tests
             GameControl gameControl = new GameObject("GameControl").AddComponent<GameControl>();
             gameControl.setBookName = "Book";
             gameControl.modelButtonId = "model-1";
-            gameControl.customBookModelGameObject = new GameObject("BookModel");
             GameObject loadModel = new GameObject("LoadModel");
-            GameObject oldModel = Child(loadModel, "OldModel");
+            gameControl.customBookModelGameObject = Child(loadModel, "BookModel");
             GameObject prefab = new GameObject("SpineAniPrefab");
             prefab.AddComponent<RectTransform>();
             prefab.AddComponent<TwoDimensionPlayer>().markerSize = new Vector2(2, 3);
@@ -87,7 +86,7 @@ namespace Tests
             helper.StartCoroutine(helper.StartPlaySpineAnimation());
             Assert.Equal("StopAllAudio", GameInteraction.LastMessage);
             Run(0.3f);
-            Assert.False(oldModel);
+            Assert.False(gameControl.customBookModelGameObject);
             Assert.Equal(string.Empty, gameControl.modelButtonId);
             GameObject spine = helper.m_SpineAnimationGameObject;
             TwoDimensionPlayer player = spine.GetComponent<TwoDimensionPlayer>();

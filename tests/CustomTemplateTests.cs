@@ -22,8 +22,8 @@ namespace Tests
 
         const string k_Template = @"{""bornEffName"":""Stars"",""animInteractions"":[
 {""interactionType"":""Normal"",""openTime"":1,""triggerPos"":{""x"":0,""y"":1,""z"":0},""triggerScale"":{""x"":2,""y"":2,""z"":2},""parentPath"":""Model/Ground"",""interactionDatas"":[
-{""type"":""AnimPlay"",""delayTime"":0,""animName"":""wave"",""animBackType"":true},
 {""type"":""AudioPlay"",""delayTime"":0,""clipName"":""a.wav""},
+{""type"":""AnimPlay"",""delayTime"":0,""animName"":""wave"",""animBackType"":true},
 {""type"":""ImagePlay"",""delayTime"":0.5,""imageName"":""b.png""},
 {""type"":""VideoPlay"",""delayTime"":0.5,""videoName"":""c.mp4""},
 {""type"":""URLPlay"",""delayTime"":3,""url"":""https://example.com/""}]},
@@ -137,7 +137,7 @@ namespace Tests
             Engine.Step(0.1f);
             Assert.False(Engine.Click(normal));
             Assert.Equal("wave", Avatar.m_CurrentTrigger);
-            AudioSource actorAudio = m_Actor.GetComponent<AudioSource>();
+            AudioSource actorAudio = m_Actor.gameObject.GetComponents<AudioSource>()[1];
             Assert.True(actorAudio.isPlaying);
             Assert.Equal("a.wav", actorAudio.clip.name);
             Run(0.5f);
@@ -146,6 +146,7 @@ namespace Tests
 
             Avatar.SendMessage("BackToIdle");
             Assert.Equal("root0", Avatar.m_CurrentTrigger);
+            Assert.True(actorAudio.isPlaying);
             Assert.False(Engine.Click(normal));
             Run(1);
             Assert.True(Engine.Click(normal));
@@ -202,6 +203,7 @@ namespace Tests
         public void FourDModelFacesTheCameraAndTakesItsPoses()
         {
             m_Camera.transform.eulerAngles = new Vector3(0, 300, 0);
+            Vector3 eye = new Vector3(1, 1.5f, -2);
             GameObject model = new GameObject("FourD");
             model.transform.localScale = new Vector3(3, 3, 3);
 
@@ -216,14 +218,19 @@ namespace Tests
             Assert.Equal(120, model.transform.eulerAngles.y, 3);
             AssertNear(Vector3.one, model.transform.localScale);
 
+            m_Camera.transform.position = eye;
             m_Manager.StartCoroutine(m_Manager.SetModelTransfromPos(new Vector3(0, 90, 0), new Vector3(1, 0, 4)));
             Run(0.3f);
             Assert.Equal(90, model.transform.eulerAngles.y, 3);
+            AssertNear(eye + Quaternion.Euler(0, 300, 0) * new Vector3(1, 0, 4), model.transform.position);
 
             m_Manager.Reset();
             AssertNear(new Vector3(0, 90, 0), model.transform.localEulerAngles);
             m_Manager.StartCoroutine(m_Manager.SetModelTransformPosAndScale2(model, true, Vector3.zero, new Vector3(0, 0, 2), new Vector3(2, 2, 2)));
             AssertNear(new Vector3(2, 2, 2), model.transform.localScale);
+            m_Camera.transform.position = Vector3.zero;
+            Run(0.2f);
+            AssertNear(eye + Quaternion.Euler(0, 300, 0) * new Vector3(0, 0, 2), model.transform.position);
         }
 
         [Fact]

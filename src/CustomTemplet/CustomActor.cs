@@ -19,6 +19,8 @@ namespace CustomTemplet
 
         void Awake()
         {
+            // The audio player takes the first AudioSource; the interaction audio has the second.
+            gameObject.AddComponent<AudioSource>();
             m_AudioSource = gameObject.AddComponent<AudioSource>();
             m_AudioPlayer = gameObject.AddComponent<BaseAudioPlayer>();
             m_EffectPlayer = gameObject.AddComponent<BaseEffectPlayer>();

@@ -105,7 +105,8 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Plays from the start, as with Unity's "play on awake"; alive while it plays.
+    /// Plays from the start, as with Unity's "play on awake"; alive while it or a system below it
+    /// plays (Unity's default withChildren = true).
     /// </summary>
     public class ParticleSystem : Component
     {
@@ -124,7 +125,14 @@ namespace UnityEngine
 
         public bool IsAlive()
         {
-            return m_Playing;
+            foreach (ParticleSystem system in GetComponentsInChildren<ParticleSystem>())
+            {
+                if (system.m_Playing)
+                {
+                    return true;
+                }
+            }
+            return false;
         }
     }
 

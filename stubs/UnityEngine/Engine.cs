@@ -44,6 +44,8 @@ namespace UnityEngine
 
         public static void Step(float deltaTime)
         {
+            // Destroys asked for between frames are done before the frame starts.
+            DestroyPending();
             Coroutine[] coroutines = s_Coroutines.ToArray();
             Invocation[] invokes = s_Invokes.ToArray();
             Time.deltaTime = deltaTime;
@@ -100,6 +102,11 @@ namespace UnityEngine
                 }
             }
             s_Coroutines.RemoveAll(routine => routine.m_Done);
+            DestroyPending();
+        }
+
+        static void DestroyPending()
+        {
             while (s_ToDestroy.Count > 0)
             {
                 Object obj = s_ToDestroy[0];
