@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Each frame, a live particle system met in the loop keeps the object for that frame. With no
-/// child particle systems it is never destroyed.
+/// Each frame, a live particle system met in the loop keeps the object for that frame. In the
+/// first frame with none alive, the object is destroyed.
 /// </summary>
 public class DestroyParticle : MonoBehaviour {
 	
@@ -24,8 +24,8 @@ public class DestroyParticle : MonoBehaviour {
 				
 				return;
 			}
-			
-			Object.Destroy(transform.gameObject);
-		}		
+		}
+		
+		Object.Destroy(transform.gameObject);
 	}
 }

@@ -30,7 +30,7 @@ public class PlayAICtrl : MonoBehaviour {
 	// Use this for initialization
 	void Start () 
 	{
-		if (animDatas != null) 
+		if (animDatas != null && animDatas.Length > 0) 
 		{
 			PlayNextAnim ();		
 		}

@@ -144,7 +144,7 @@ public class SpineAnimationHelper : MonoBehaviour {
                 m_SpineAnimationGameObject.transform.localPosition = new Vector3(0, 0, 0);
                 GameGlobal.m_mxrsdkfunction.ButtonsAndModelsShowControl(1);
 
-                string path = SpineAnimationAudioPath;
+                string path = SpineAnimationPath;
 				Debug.Log("++++++++path+========"+path);
                     yield return StartCoroutine(twoDimensionPlayer.LoadTwoDimensions(path));
 

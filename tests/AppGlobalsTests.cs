@@ -72,6 +72,7 @@ namespace Tests
             GameGlobal.markerRatio = 1;
             SpineAnimationHelper helper = new GameObject("Spine").AddComponent<SpineAnimationHelper>();
             helper.SpineAnimationAudioPath = "/Audio/story.wav";
+            helper.SpineAnimationPath = "story";
 
             helper.StartCoroutine(helper.LoadAudio());
             Engine.Step(0.1f);
@@ -94,25 +95,25 @@ namespace Tests
             AssertNear(new Vector3(1.45f, 1.45f, 0), spine.transform.localScale);
             Assert.Equal(0, spine.layer);
             Assert.True(player.IsPlaying);
-            Assert.Equal("/Audio/story.wav", player.LoadedPath);
+            Assert.Equal("story", player.LoadedPath);
             Assert.Equal(1, GameGlobal.m_mxrsdkfunction.ButtonsAndModelsState);
 
             helper.Stop();
             Assert.False(player.IsPlaying);
-            helper.SpineAnimationAudioPath = "/Audio/other.wav";
+            helper.SpineAnimationPath = "other";
             helper.StartCoroutine(helper.StartPlaySpineAnimation());
             Run(0.3f);
             Assert.Same(spine, helper.m_SpineAnimationGameObject);
             Assert.True(player.IsPlaying);
-            Assert.Equal("/Audio/story.wav", player.LoadedPath);
+            Assert.Equal("story", player.LoadedPath);
 
             helper.ClearAll();
             Engine.Step(0.1f);
             Assert.False(spine);
-            helper.SpineAnimationAudioPath = "/Audio/other.wav";
+            helper.SpineAnimationPath = "other";
             helper.StartCoroutine(helper.StartPlaySpineAnimation());
             Run(0.3f);
-            Assert.Equal("/Audio/other.wav", helper.m_SpineAnimationGameObject.GetComponent<TwoDimensionPlayer>().LoadedPath);
+            Assert.Equal("other", helper.m_SpineAnimationGameObject.GetComponent<TwoDimensionPlayer>().LoadedPath);
         }
 
         // A silent 16-bit mono WAV file.

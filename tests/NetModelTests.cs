@@ -137,6 +137,7 @@ namespace Tests
             player.Play("wave", 0);
             Assert.Same(shortClip, source.clip);
             player.Pause();
+            Run(1.5f);
             Assert.False(source.isPlaying);
             player.UnPause();
             Assert.True(source.isPlaying);

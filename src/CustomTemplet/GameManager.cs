@@ -67,6 +67,7 @@ namespace CustomTemplet
             if (!string.IsNullOrEmpty(customDataWWW.www.error))
             {
                  Debug.LogError("Load Custom Templet Data Error: " + customDataWWW.www.error);
+                customDataWWW.Dispose();
                 yield break;
             }
              m_CustomData = CustomData.Json2CustomData(customDataWWW.www.text);
@@ -79,6 +80,7 @@ namespace CustomTemplet
             if (!string.IsNullOrEmpty(nmlDataWWW.www.error))
             {
                  Debug.Log("Load Data_Nml Error: " + nmlDataWWW.www.error);
+                nmlDataWWW.Dispose();
                 yield break;
             }
             byte[] nmlBytes = nmlDataWWW.www.bytes;
@@ -134,6 +136,7 @@ namespace CustomTemplet
             if (!string.IsNullOrEmpty(nmlDataWWW.www.error))
             {
                 Debug.Log("Load Data_Nml Error: " + nmlDataWWW.www.error);
+                nmlDataWWW.Dispose();
                 yield break;
             }
             byte[] nmlBytes = nmlDataWWW.www.bytes;
@@ -237,6 +240,7 @@ namespace CustomTemplet
             if (!string.IsNullOrEmpty(www.www.error))
             {
                 Debug.LogError("Load Audio Clip of Interaction is Error: " + www.www.error);
+                www.Dispose();
                 yield break;
             }
             AudioClip clip = null;
@@ -258,7 +262,12 @@ namespace CustomTemplet
             }
 
             Debug.Log("=interaction.clipName=" + interaction.clipName);
-            // Any extension other than .mp3 or .wav leaves clip null here.
+            // Any extension other than .mp3 or .wav leaves clip null: the item keeps no clip.
+            if (clip == null)
+            {
+                www.Dispose();
+                yield break;
+            }
             clip.name = interaction.clipName;
             Debug.Log("=clip.length=" + clip.length);
             Debug.Log("=www.www.bytes.Length=" + www.www.bytes.Length);
@@ -275,6 +284,7 @@ namespace CustomTemplet
             if (!string.IsNullOrEmpty(www.www.error))
             {
                 Debug.LogError("Load Image of Interaction is Error: " + www.www.error);
+                www.Dispose();
                 yield break;
             }
             Texture2D tex = www.www.texture;
@@ -303,6 +313,7 @@ namespace CustomTemplet
             if (!string.IsNullOrEmpty(www.www.error))
             {
                 Debug.LogError("Load Born Effect Error: " + www.www.error);
+                www.Dispose();
                 yield break;
             }
             ab = www.www.assetBundle;
@@ -329,6 +340,13 @@ namespace CustomTemplet
             Debug.Log("==InitActor_New==1="+actorParent.transform.eulerAngles+"=="+actorParent.transform.position+"=="+m_Actor.transform.localEulerAngles+"=="+Camera.main.transform.position);
 
             yield return 1;
+            // Without a born effect (none selected, or its download failed) the actor is already
+            // idle, so the entrance ends with frame tracking on.
+            if (m_PreProcessorData.bornEffData.GetBornEffect() == null)
+            {
+                Globals.TrackMgr.RunFrameTrack = true;
+                yield break;
+            }
             // The effect is spawned at the actor's parent, then reparented with a zeroed local
             // pose so it moves with the parent.
             GameObject effInstance = Instantiate(m_PreProcessorData.bornEffData.GetBornEffect().m_EffectObj, actorParent.transform.position, actorParent.transform.rotation) as GameObject;

@@ -15,10 +15,11 @@ namespace NetModel.Player
         protected AudioClipData m_CurrentData;
 
         /// <summary>
-        /// Positive values are seconds left, counted down in OnPlayEndClear. -1 means no clip or
-        /// finished, and 0 means stopped.
+        /// Positive values are seconds left, counted down in OnPlayEndClear while not paused. -1
+        /// means no clip or finished, and 0 means stopped.
         /// </summary>
         protected float m_ClipLength; // 记录一个 clip 的长度，主要用于在播放一半的时候暂停再继续播放
+        protected bool m_IsPaused;
 
 
         void Awake()
@@ -75,6 +76,7 @@ namespace NetModel.Player
             m_CurrentData = data;
             m_AudioSource.clip = m_CurrentData.m_Clip;
             m_AudioSource.Play();
+            m_IsPaused = false;
 
             // An entry without a clip gets -1, so the countdown is skipped.
             if (m_AudioSource.clip)
@@ -91,6 +93,7 @@ namespace NetModel.Player
         {
             Debug.Log("Pause Clip");
             m_AudioSource.Pause();
+            m_IsPaused = true;
         }
         public virtual void UnPause()
         {
@@ -98,6 +101,7 @@ namespace NetModel.Player
             // Stop clears the clip, so UnPause after Stop does nothing instead of restarting.
             if (m_AudioSource.clip)/*不让停止后，触发继续。*/
                 m_AudioSource.UnPause();
+            m_IsPaused = false;
         }
 
         #region 停止和重置
@@ -130,7 +134,7 @@ namespace NetModel.Player
 
         protected virtual void OnPlayEndClear(float delta)
         {
-            if (m_ClipLength > 0)
+            if (m_ClipLength > 0 && !m_IsPaused)
             {
                 m_ClipLength -= delta;
                 // Stops once at most one frame's time remains. A 2 s clip at 0.016 s frames stops

@@ -343,8 +343,8 @@ namespace NetModel.Player
                 m_TriggersWaitPlay.Enqueue((triggers[i])); // 先排好队
             }
 
-            // Without an Animator, triggers stay queued and PlayNext cannot play them either,
-            // since AnimatorPlay uses m_Animator.
+            // Without an Animator, triggers stay queued and PlayNext skips them, since
+            // AnimatorPlay uses m_Animator.
             if (m_Animator)
             {
                 string wait = m_NextTrigger;
@@ -409,6 +409,8 @@ namespace NetModel.Player
         {
             Transform textTrans = wordTag.GetTextTrans();
             Transform lineTrans = wordTag.GetLineTrans();
+            // A tag that InitWordTags skipped, or has not placed yet, has no line to toggle.
+            if (!lineTrans || !lineTrans.GetComponentInChildren<Others.ModelTagLine>()) return;
 
             // Scale is 0 (hide) or 1 (show). Text and line both tween over 0.1 s.
             iTween.ScaleTo(textTrans.gameObject, iTween.Hash("scale", Vector3.one * scale, "time", 0.1f, "easetype", "linear"));
@@ -475,7 +477,7 @@ namespace NetModel.Player
             Debug.Log("==PlayNext=tttttt=");
             // When the queue is empty nothing plays and the current animation continues.
             string wait = m_NextTrigger;
-            if (!string.IsNullOrEmpty(wait))
+            if (m_Animator && !string.IsNullOrEmpty(wait))
             {
                 AnimatorPlay(wait); // 有序列可以播放
             }
