@@ -67,8 +67,8 @@ public class CarCtrl : MonoBehaviour {
 				// 0.8 and end x 8.
 				float realEndX = mainCam.transform.position.x + (1-realR/judgeD)*(currentMagicModelSys.PathSystem.CameraTrackObj.transform.position.x - mainCam.transform.position.x);
 				float realEndZ = mainCam.transform.position.z + (1-realR/judgeD)*(currentMagicModelSys.PathSystem.CameraTrackObj.transform.position.z - mainCam.transform.position.z);
-				float realEndy = currentMagicModelSys.PathSystem.CameraTrackObj.transform.position.y;
-				moveToPos = new Vector3(realEndX,realEndy,realEndZ);
+				float realEndY = currentMagicModelSys.PathSystem.CameraTrackObj.transform.position.y;
+				moveToPos = new Vector3(realEndX,realEndY,realEndZ);
 			}
 			else
 			{

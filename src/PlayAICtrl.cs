@@ -39,7 +39,7 @@ public class PlayAICtrl : MonoBehaviour {
 	private void PlayNextAnim()
 	{
 		// Pauses the previous entry's path and stops its audio before a new entry is picked.
-		PauseOrPath ();
+		StopLastEntry ();
 		int datasR = Random.Range (0, animDatas.Length);
 		animData = animDatas [datasR];
 		int animR = Random.Range (animData.minRadom, animData.maxRadom);
@@ -57,7 +57,7 @@ public class PlayAICtrl : MonoBehaviour {
 		Invoke ("PlayNextAnim", animData.animTime * animR);
 	}
 
-	private void PauseOrPath()
+	private void StopLastEntry()
 	{
 		if (animData != null && animData.animPath != null && animData.animPath.isPlaying) 
 		{

@@ -16,7 +16,7 @@ public class SpineAnimationHelper : MonoBehaviour {
 	}
 
 	private AudioClip m_AudioClip = null;
-	private AudioSource m_AudiocSouece = null;
+	private AudioSource m_AudioSource = null;
 
 	[HideInInspector]
 	public GameObject m_SpineAnimationPrefab = null;
@@ -47,9 +47,9 @@ public class SpineAnimationHelper : MonoBehaviour {
 		// The last instance to run Awake becomes Instance.
 		_instance = this;
 		// Narration gets its own AudioSource, so stopping it leaves other audio alone.
-		m_AudiocSouece = this.gameObject.AddComponent<AudioSource>();
-		m_AudiocSouece.playOnAwake = false;
-		m_AudiocSouece.loop = false;
+		m_AudioSource = this.gameObject.AddComponent<AudioSource>();
+		m_AudioSource.playOnAwake = false;
+		m_AudioSource.loop = false;
 	}
 
 	/// <summary>
@@ -62,7 +62,7 @@ public class SpineAnimationHelper : MonoBehaviour {
 		SpineAnimationName = string.Empty;
 		SpineAnimationAudioPath = string.Empty;
 		m_AudioClip = null;
-		m_AudiocSouece.clip = null;
+		m_AudioSource.clip = null;
 
 		if (m_SpineAnimationGameObject != null) 
 		{
@@ -84,7 +84,7 @@ public class SpineAnimationHelper : MonoBehaviour {
 			yield return w;
 			Debug.Log("==go on==");
 			m_AudioClip = w.audioClip;
-			m_AudiocSouece.clip = m_AudioClip;
+			m_AudioSource.clip = m_AudioClip;
 			w = null;
 			System.GC.Collect ();
 		}
@@ -93,18 +93,18 @@ public class SpineAnimationHelper : MonoBehaviour {
 	public void PlaySpineAnimationAudio()
 	{
 		Debug.Log ("PlaySpineAnimationAudio");
-		if (m_AudiocSouece != null && m_AudioClip != null) 
+		if (m_AudioSource != null && m_AudioClip != null) 
 		{
 			Debug.Log ("PlaySpineAnimationAudio 222==="+m_AudioClip.name);
-			m_AudiocSouece.Play ();
+			m_AudioSource.Play ();
 		}
 	}
 
 	public void StopSpineAnimaionAudio()
 	{
-		if (m_AudiocSouece != null) 
+		if (m_AudioSource != null) 
 		{
-			m_AudiocSouece.Stop ();
+			m_AudioSource.Stop ();
 		}
 	}
 

@@ -28,7 +28,7 @@ namespace CustomTemplet
         private string ResRootPath;
 
         private Vector3 modelPosition = new Vector3(0, 0.2f, 5);
-        private Vector3 modeleule = new Vector3(0, 180, 0);
+        private Vector3 modelEulerAngles = new Vector3(0, 180, 0);
 
         void Awake()
         {
@@ -181,13 +181,13 @@ namespace CustomTemplet
         public void BuildBtn()
         {
             GameObject canvasPrefab = Resources.Load("CustomModel/CanvasPreview") as GameObject;
-            GameObject ButtonPrefab = Resources.Load("CustomModel/ButtonPreview") as GameObject;
+            GameObject buttonPrefab = Resources.Load("CustomModel/ButtonPreview") as GameObject;
             GameObject myCanvas = Instantiate(canvasPrefab) as GameObject;
             if (m_Data_Nml.animClipInfoDatas != null && m_Data_Nml.animClipInfoDatas.Count != 0)
             {
                 for (int i = 0; i < m_Data_Nml.animClipInfoDatas.Count; i++)
                 {
-                    GameObject target = Instantiate(ButtonPrefab) as GameObject;
+                    GameObject target = Instantiate(buttonPrefab) as GameObject;
                     target.transform.SetParent(myCanvas.transform);
                     target.name = m_Data_Nml.animClipInfoDatas[i].animClipName;
                     Debug.Log(target.name);
@@ -425,7 +425,7 @@ namespace CustomTemplet
         /// 添加普通互动触发器（单个）
         /// </summary>
         /// <param name="index"></param>
-        /// <param name="customInteraction"></param>
+        /// <param name="interaction"></param>
         /// <returns></returns>
         Trigger_Base InitTrigger_Normal(int index, AnimInteraction interaction)
         {

@@ -54,7 +54,7 @@ namespace NetModel.Player
         protected UnityEvent m_Events_PlayAnim;
 
         public static string m_IdleTriggerName = "root0";
-        private static readonly string m_WordName = "Text_Ctrl";
+        private static readonly string m_WordCtrlName = "Text_Ctrl";
 
         /// <summary>
         /// These strings match the frame-event method names PlayEff and PlaySnd below, so renaming
@@ -138,7 +138,7 @@ namespace NetModel.Player
         /// </summary>
         private void InitWords()
         {
-            Transform ctrlTrans = transform.FindChild(m_WordName);
+            Transform ctrlTrans = transform.FindChild(m_WordCtrlName);
             if (!ctrlTrans) { Debug.LogWarning("No Word?"); return; }
 
             m_Words = new GameObject[ctrlTrans.childCount];
