@@ -85,7 +85,7 @@ public class ModelControl : MonoBehaviour {
    /// <param name="modelParent">父物体名称</param>
    public static void modelInstantiateInScene( GameObject modelPrefab,GameObject modelParent)
    {
-       GameObject modelGameObject = Instantiate(modelPrefab) as GameObject;
+       GameObject modelGameObject = Instantiate(modelPrefab);
        modelGameObject.transform.parent = modelParent.transform;
        // Resets the local transform so the instance sits at the parent's origin with its prefab's
        // own scale ignored.
@@ -96,7 +96,7 @@ public class ModelControl : MonoBehaviour {
 
    public static GameObject modelInstantiateInScene2( GameObject modelPrefab,GameObject modelParent)
    {
-       GameObject modelGameObject = Instantiate(modelPrefab) as GameObject;
+       GameObject modelGameObject = Instantiate(modelPrefab);
        modelGameObject.transform.parent = modelParent.transform;
        modelGameObject.transform.localPosition = new Vector3(0, 0, 0);
        modelGameObject.transform.localEulerAngles = new Vector3(0, 0, 0);
@@ -110,8 +110,7 @@ public class ModelControl : MonoBehaviour {
    /// </summary>
    public static GameObject modelInstantiate(GameObject modelPrefab)
    {
-     GameObject modelGameObject=  Instantiate(modelPrefab) as GameObject ;
-     return modelGameObject;
+     return Instantiate(modelPrefab);
    }
 
 
@@ -180,9 +179,9 @@ public class ModelControl : MonoBehaviour {
        
        // Skips the cross-fade when the clip is already playing, so repeated calls do not restart
        // it.
-       if (!animations.GetComponent<Animation>().IsPlaying(animationName))
+       if (!animations.IsPlaying(animationName))
        {
-           animations.GetComponent<Animation>().CrossFade(animationName);
+           animations.CrossFade(animationName);
        }
        
        
@@ -193,9 +192,9 @@ public class ModelControl : MonoBehaviour {
    public static void modelStopAnimations(GameObject model, string animationName)
    {
        Animation animations = model.GetComponentInChildren<Animation>(); 
-       if (animations.GetComponent<Animation>().IsPlaying(animationName))
+       if (animations.IsPlaying(animationName))
        {
-           animations.GetComponent <Animation>().Stop (animationName);
+           animations.Stop (animationName);
        }
    }
 
@@ -210,10 +209,8 @@ public class ModelControl : MonoBehaviour {
    /// <param name="model">模型</param>
    public static Vector3 modelPosToScreenPos(Camera modelCamera,GameObject model)
    {       
-       Vector3 posReturn = new Vector3(0,0,0);
        // The returned z is the distance from the camera in world units.
-       posReturn = modelCamera.WorldToScreenPoint(model.transform.position);
-       return posReturn;
+       return modelCamera.WorldToScreenPoint(model.transform.position);
    }
 
    public static Vector3 modelMarkerCameraToSceneCamera(Camera sceneCamera, Vector3 Pos3D)

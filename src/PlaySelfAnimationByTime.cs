@@ -29,7 +29,7 @@ public class PlaySelfAnimationByTime : MonoBehaviour {
 		
 		yield return new WaitForSeconds (playTime);
 		Animation m_animation = transform.GetComponent<Animation>();
-		if (!m_animation.GetComponent<Animation> ().IsPlaying (animationName)) 
+		if (!m_animation.IsPlaying (animationName)) 
 		{
 			m_animation.Play(animationName);
 		}

@@ -134,7 +134,7 @@ public class SpineAnimationHelper : MonoBehaviour {
         {
             Debug.Log("1111");
             m_SpineAnimationPrefab = Resources.Load("Spine/Prefabs/SpineAniPrefab") as GameObject;
-            m_SpineAnimationGameObject = Instantiate(m_SpineAnimationPrefab) as GameObject;
+            m_SpineAnimationGameObject = Instantiate(m_SpineAnimationPrefab);
             TwoDimensionPlayer twoDimensionPlayer = m_SpineAnimationGameObject.GetComponent<TwoDimensionPlayer>();
 
             if (loadModel != null)

@@ -48,7 +48,6 @@ namespace CustomTemplet
 
         IEnumerator TestLoad()
         {
-            string preProcessorDataPath = string.Format("{0}/{1}", Application.dataPath, "Resources_Edit");
             string modelPath = string.Format("{0}/{1}/{2}/{3}", Application.dataPath, "Resources_Edit", GlobalPath.s_Path_Bundle, GlobalPath.s_Name_Bundle);
             string customTempletPath = string.Format("{0}/{1}/{2}", Application.dataPath, "Resources_Edit", "CustomTemplete");
 
@@ -182,12 +181,12 @@ namespace CustomTemplet
         {
             GameObject canvasPrefab = Resources.Load("CustomModel/CanvasPreview") as GameObject;
             GameObject buttonPrefab = Resources.Load("CustomModel/ButtonPreview") as GameObject;
-            GameObject myCanvas = Instantiate(canvasPrefab) as GameObject;
+            GameObject myCanvas = Instantiate(canvasPrefab);
             if (m_Data_Nml.animClipInfoDatas != null && m_Data_Nml.animClipInfoDatas.Count != 0)
             {
                 for (int i = 0; i < m_Data_Nml.animClipInfoDatas.Count; i++)
                 {
-                    GameObject target = Instantiate(buttonPrefab) as GameObject;
+                    GameObject target = Instantiate(buttonPrefab);
                     target.transform.SetParent(myCanvas.transform);
                     target.name = m_Data_Nml.animClipInfoDatas[i].animClipName;
                     Debug.Log(target.name);
@@ -197,11 +196,9 @@ namespace CustomTemplet
                         0);
                     target.GetComponent<RectTransform>().localScale = Vector3.one;
                     target.GetComponentInChildren<Text>().text = target.name;
-                    // Copy into a local so each listener keeps its own button reference.
-                    GameObject tempObject = target;
                     target.GetComponent<Button>().onClick.AddListener(delegate()
                     {
-                        OnClickPreviewBtn(tempObject); 
+                        OnClickPreviewBtn(target); 
                     });
                 }
             }
@@ -451,9 +448,7 @@ namespace CustomTemplet
             int interactionCount = interaction.interactionDatas.Count;
             for (int i = 0; i < interactionCount; i++)
             {
-                // Copy of the loop index so each sub action keeps its own interaction data.
-                int j = i;
-                AddSubAction(subTrigger, interactionCount, interaction.interactionDatas[j]);
+                AddSubAction(subTrigger, interactionCount, interaction.interactionDatas[i]);
             }
             return subTrigger;
         }
@@ -540,11 +535,10 @@ namespace CustomTemplet
 
         void PlayInteraction_Video(InteractionData_VideoPlay interaction)
         {
-            string str = "video";
             // Video paths are resolved against ResRootPath, which only startLoad sets.
-            string str1 = (ResRootPath + "/" + interaction.videoName);
-            Debug.Log("===PlayVideo==="+ str1);
-            GameInteraction.MsgPlayKnowledageVideo(str1);
+            string videoPath = ResRootPath + "/" + interaction.videoName;
+            Debug.Log("===PlayVideo==="+ videoPath);
+            GameInteraction.MsgPlayKnowledageVideo(videoPath);
 
         }
 
@@ -552,9 +546,7 @@ namespace CustomTemplet
         {
             Debug.Log("===PlayURL==="+ interaction.url);
 
-            string str = "webview";
-            string str1 = interaction.url;
-            GameInteraction.MsgPlayKnowledageWebview(str1);
+            GameInteraction.MsgPlayKnowledageWebview(interaction.url);
 
         }
 

@@ -162,7 +162,7 @@ namespace NetModel.Player
                 wordTrans.localPosition = Vector3.zero;
                 wordTrans.localScale = Vector3.one;
 
-                m_Words[i] = go.gameObject;
+                m_Words[i] = go;
 
 
                 m_Words[i].AddComponent<Common.LookToCam>();
@@ -340,7 +340,7 @@ namespace NetModel.Player
 
             for (int i = 0; i < triggers.Length; i++)
             {
-                m_TriggersWaitPlay.Enqueue((triggers[i])); // 先排好队
+                m_TriggersWaitPlay.Enqueue(triggers[i]); // 先排好队
             }
 
             // Without an Animator, triggers stay queued and PlayNext skips them, since
@@ -419,7 +419,7 @@ namespace NetModel.Player
             float from = lineTrans.GetComponentInChildren<Others.ModelTagLine>().m_LineScale;
             // Starts from the line's current m_LineScale so an interrupted tween continues from
             // where it is. SetLineScale is called on the line's first child each update.
-            iTween.ValueTo(lineTrans.gameObject, iTween.Hash("from", (float)from, "to", scale, "time", 0.1f, "easeType", "linear", "onupdate", "SetLineScale", "onupdatetarget", lineTrans.GetChild(0).gameObject));
+            iTween.ValueTo(lineTrans.gameObject, iTween.Hash("from", from, "to", scale, "time", 0.1f, "easeType", "linear", "onupdate", "SetLineScale", "onupdatetarget", lineTrans.GetChild(0).gameObject));
         }
 
         protected virtual void ClearWordTags()

@@ -43,11 +43,10 @@ namespace NetModel.Player
 
                 for (int i = 0; i < effDatas.Count; i++)
                 {
-                    int index = i;
                     //初始化模型
-                    effDatas[index].m_EffData.Init(actorTrans);
+                    effDatas[i].m_EffData.Init(actorTrans);
                     // One frame is yielded per effect, spreading the initialization over frames.
-                    yield return effDatas[index].m_EffData.m_Eff;
+                    yield return effDatas[i].m_EffData.m_Eff;
                 }
             }
         }
